@@ -1015,10 +1015,4 @@ namespace mpoView
 		}
 
 	}
-
-	public class ImageLoadedEventArgs : EventArgs
-	{
-		public Int32 width, height;
-		public Image img;
-	}
 }

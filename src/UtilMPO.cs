@@ -13,7 +13,7 @@ namespace mpoView
     /// </summary>
     class UtilMPO
     {
-        public enum インタリーブ順 { Lが先, Rが先 }
+        public enum インタリーブ順 { 左右, 右左 }
 
 
         // MPO判定
@@ -136,7 +136,7 @@ namespace mpoView
             imgSrc[(int)order ^ 1] = utilForm.stretchImage(imgR, srcSize.Width, srcSize.Height, color);
 
             //インタレースイメージ作成
-            Bitmap bmpIltImg = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            Bitmap bmpIltImg = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
             Graphics gra = Graphics.FromImage(bmpIltImg);
 
             gra.FillRectangle(new SolidBrush(color), 0, 0, width, height);  //レターボックスを塗りつぶす
