@@ -558,7 +558,7 @@ namespace mpoView
 					mpoBox.saveImageSeparated(0, 1);
 					break;
 				case MPObox.スプリットモード.Ronly:
-					mpoBox.saveImageSeparated(1, 2);
+					mpoBox.saveImageSeparated(1, 1);
 					break;
 			}
 		}

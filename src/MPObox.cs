@@ -251,6 +251,7 @@ namespace mpoView
 			ParserExif[] pexifs = new ParserExif[2];
 			MemoryStream[] defjpgs = new MemoryStream[2];
 			FileStream fsp = null;
+			ImageLoadedEventArgs e = new ImageLoadedEventArgs();
 			try
 			{
 				// isDestroied is set under the same lock once the window gets WM_DESTROY, so a
@@ -293,33 +294,34 @@ namespace mpoView
 				// 基本画像化
 				createCanvas();
 
-				// 画像読み込み通知
-				EventHandler<ImageLoadedEventArgs> handler = ImageLoaded;
-				if (handler != null)
-				{
-					ImageLoadedEventArgs e = new ImageLoadedEventArgs();
-					e.width = width; e.height = height;
-					e.img = canvas;
-					// A load may run on a worker thread; the handler is then marshalled to the UI
-					// thread, and the event carries canvas itself, so handlers must not dispose
-					// it.
-					if (this.InvokeRequired)	// Invokeが必要かチェック
-						this.Invoke(handler, this, e);			// 渡されたデリゲートでイベントを呼び出す
-					else
-						handler(this, e);
-				}
+				e.width = width; e.height = height;
+				e.img = canvas;
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
 				for (Int32 i = 0; i < 2; i++) if (bmps[i] != null) bmps[i].Dispose();
-				return false;
+				// A failed load is reported through the same event, with the reason in message.
+				e.message = ex.Message;
 			}
 			finally
 			{
 				if (fsp != null) fsp.Close();
 				for (Int32 i = 0; i < 2; i++) if (defjpgs[i] != null) defjpgs[i].Close();
 			}
-			return true;
+
+			// 画像読み込み通知
+			EventHandler<ImageLoadedEventArgs> handler = ImageLoaded;
+			if (handler != null)
+			{
+				// A load may run on a worker thread; the handler is then marshalled to the UI
+				// thread, and the event carries canvas itself, so handlers must not dispose
+				// it.
+				if (this.InvokeRequired)	// Invokeが必要かチェック
+					this.Invoke(handler, this, e);			// 渡されたデリゲートでイベントを呼び出す
+				else
+					handler(this, e);
+			}
+			return e.message == null;
 		}
 		private void unloadImage()
 		{
@@ -857,6 +859,7 @@ namespace mpoView
 					// so the normal paint does not draw over it.
 					if (!isDrawable)
 					{
+						base.WndProc(ref m);
 						PAINTSTRUCT ps;
 						BeginPaint(this.Handle, out ps);
 						Graphics gra = this.CreateGraphics();
