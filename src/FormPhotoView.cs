@@ -472,7 +472,9 @@ namespace mpoView
 		}
 
 		public bool isFullScreen() {
-			return FormBorderStyle == FormBorderStyle.None && WindowState == FormWindowState.Maximized;
+			// Only fullScreen makes the window borderless. WindowState is not asked: Mono on 64-bit
+			// reads the window manager's maximized state wrongly and always answers Normal.
+			return FormBorderStyle == FormBorderStyle.None;
 		}
 
 		void contextMenuStrip_Opened(object sender, EventArgs e) {

@@ -855,10 +855,12 @@ namespace mpoView
 					break;
 				case WM_PAINT:
 					// While drawing is off, painting is done here: the dirty area is blacked out
-					// and a loading message with the path is shown; the message is not passed on,
-					// so the normal paint does not draw over it.
+					// and a loading message with the path is shown; the normal paint runs first,
+					// so it does not draw over it.
 					if (!isDrawable)
 					{
+						// The base paint validates the dirty area, as BeginPaint does on Windows;
+						// Mono's stand-in cannot, and the WM_PAINT would come back at once.
 						base.WndProc(ref m);
 						PAINTSTRUCT ps;
 						BeginPaint(this.Handle, out ps);

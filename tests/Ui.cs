@@ -101,6 +101,19 @@ namespace mpoView.Tests
 			timer.Start();
 		}
 
+		/// <summary>Types a file name into Mono's file dialog and presses its Save button.</summary>
+		public static void SaveAs(Form dialog, string path)
+		{
+			foreach (Control c in dialog.Controls)
+			{
+				if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = path;
+			}
+			foreach (Control c in dialog.Controls)
+			{
+				if (c is Button && c.Text == "Save") ((Button)c).PerformClick();
+			}
+		}
+
 		/// <summary>The text a Mono message box shows.</summary>
 		public static string MessageOf(Form box)
 		{
