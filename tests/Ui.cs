@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Drawing;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -36,9 +37,10 @@ namespace mpoView.Tests
 			if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
 		}
 
-		/// <summary>Shows a main window, hands it to body, and closes it as the user would.</summary>
-		public static void WithForm(Action<FormPhotoView> body)
+		/// <summary>Shows a main window (first start, unless the saved settings are kept), hands it to body, and closes it as the user would.</summary>
+		public static void WithForm(Action<FormPhotoView> body, bool keepSettings = false)
 		{
+			if (!keepSettings) Properties.Settings.Default.Reset();
 			Run(() =>
 			{
 				FormPhotoView form = new FormPhotoView();
@@ -82,19 +84,20 @@ namespace mpoView.Tests
 			Pump(400);
 		}
 
-		/// <summary>Arms a timer that hands the next modal window (message box, dialog) to answer.</summary>
-		public static void OnDialog(Action<Form> answer)
+		/// <summary>Arms a timer that hands each next modal window (message box, dialog) to the next answer.</summary>
+		public static void OnDialog(params Action<Form>[] answers)
 		{
+			int next = 0;
+			System.Collections.Generic.HashSet<Form> seen = new System.Collections.Generic.HashSet<Form>();
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 50;
 			timer.Tick += (s, e) =>
 			{
 				foreach (Form f in Application.OpenForms)
 				{
-					if (!f.Modal || !f.Visible) continue;
-					timer.Stop();
-					timer.Dispose();
-					answer(f);
+					if (!f.Modal || !f.Visible || !seen.Add(f)) continue;
+					if (++next == answers.Length) { timer.Stop(); timer.Dispose(); }
+					answers[next - 1](f);
 					return;
 				}
 			};
@@ -142,6 +145,14 @@ namespace mpoView.Tests
 		{
 			Get<ToolStripItem>(o, item).PerformClick();
 		}
+
+		public static Bitmap Picture(FormPhotoView form)
+		{
+			return (Bitmap)Get<PictureBox>(Get<MPObox>(form, "mpoBox"), "picImage").Image;
+		}
+
+		public static bool IsRed(Color c) { return c.R > 180 && c.B < 80; }
+		public static bool IsBlue(Color c) { return c.B > 180 && c.R < 80; }
 
 		public static void Key(FormPhotoView form, Keys key)
 		{
