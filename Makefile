@@ -3,7 +3,7 @@ EXE = src/bin/Debug/net48/mpoView.exe
 TESTS = tests/bin/Debug/net48/mpoView.Tests.dll
 RUNNER = $(HOME)/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe
 
-.PHONY: build test run
+.PHONY: build test run example
 build: stubs/libuser32.so
 	dotnet build src/mpoView.csproj
 
@@ -18,3 +18,7 @@ test: stubs/libuser32.so
 
 run: build
 	LD_LIBRARY_PATH=$(CURDIR)/stubs mono $(EXE) $(FILE)
+
+example: build
+	mcs -out:examples/InstallerHost.exe -r:$(EXE) -r:System.Configuration.Install examples/InstallerHost.cs
+	cp $(EXE) examples/

@@ -346,6 +346,7 @@ namespace mpoView.Tests
 				installer.Context.Parameters["dir"] = @"C:\App\";
 				return installer;
 			};
+			Registry.ClassesRoot.DeleteSubKeyTree(".mpo", false);
 			Registry.CurrentUser.CreateSubKey(FormPhotoView.REGKEY).Close();
 			host().Install(new Hashtable());
 			using (RegistryKey ext = Registry.ClassesRoot.OpenSubKey(".mpo"))
