@@ -1,7 +1,7 @@
 # mpoView: build, test and start under Mono (see README.md).
 EXE = src/bin/Debug/net48/mpoView.exe
 TESTS = tests/bin/Debug/net48/mpoView.Tests.dll
-RUNNER = $(HOME)/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe
+RUNNER = $(shell dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net472/xunit.console.exe
 
 .PHONY: build test run example
 build: stubs/libuser32.so
