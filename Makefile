@@ -14,7 +14,7 @@ test: stubs/libuser32.so
 	dotnet build tests/mpoView.Tests.csproj
 	rm -rf tests/bin/home && mkdir -p tests/bin/home
 	HOME=$(CURDIR)/tests/bin/home LD_LIBRARY_PATH=$(CURDIR)/stubs xvfb-run -a -s "-screen 0 1280x1024x24" \
-		mono $(RUNNER) $(CURDIR)/$(TESTS) -noappdomain
+		timeout 1200 mono $(RUNNER) $(CURDIR)/$(TESTS) -noappdomain
 
 run: build
 	LD_LIBRARY_PATH=$(CURDIR)/stubs mono $(EXE) $(FILE)

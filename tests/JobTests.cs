@@ -207,26 +207,33 @@ namespace mpoView.Tests
 			Ui.Run(() =>
 			{
 				FormPhotoView form = new FormPhotoView();
-				form.Show();
-				Ui.Open(form, path);
-				ToolStripContainer bars = Ui.Get<ToolStripContainer>(form, "toolStripContainer");
-				Ui.Click(form, "toolStripButtonフルスクリーン");
-				Assert.True(form.isFullScreen());
-				Assert.Equal(FormBorderStyle.None, form.FormBorderStyle);
-				Assert.False(bars.TopToolStripPanelVisible || bars.BottomToolStripPanelVisible);
-				Assert.False(Ui.Get<ToolStripItem>(form, "toolStripButtonZoomIn").Enabled);
-				Ui.Call(Box(form), "picImage_Click", null, EventArgs.Empty);
-				Assert.True(bars.TopToolStripPanelVisible && bars.BottomToolStripPanelVisible);
-				Ui.Key(form, Keys.Escape);
-				Assert.False(form.isFullScreen());
-				Assert.Equal(FormBorderStyle.Sizable, form.FormBorderStyle);
-				Assert.True(Ui.Get<ToolStripItem>(form, "toolStripButtonZoomIn").Enabled);
-				Ui.Call(form, "FormPhotoView_KeyDown", form, new KeyEventArgs(Keys.Return | Keys.Shift));
-				Assert.True(form.isFullScreen());
-				Ui.Key(form, Keys.Escape);
-				Ui.Key(form, Keys.Escape);
-				Ui.Pump(200);
-				Assert.True(form.IsDisposed || !form.Visible);
+				try
+				{
+					form.Show();
+					Ui.Open(form, path);
+					ToolStripContainer bars = Ui.Get<ToolStripContainer>(form, "toolStripContainer");
+					Ui.Click(form, "toolStripButtonフルスクリーン");
+					Assert.True(form.isFullScreen());
+					Assert.Equal(FormBorderStyle.None, form.FormBorderStyle);
+					Assert.False(bars.TopToolStripPanelVisible || bars.BottomToolStripPanelVisible);
+					Assert.False(Ui.Get<ToolStripItem>(form, "toolStripButtonZoomIn").Enabled);
+					Ui.Call(Box(form), "picImage_Click", null, EventArgs.Empty);
+					Assert.True(bars.TopToolStripPanelVisible && bars.BottomToolStripPanelVisible);
+					Ui.Key(form, Keys.Escape);
+					Assert.False(form.isFullScreen());
+					Assert.Equal(FormBorderStyle.Sizable, form.FormBorderStyle);
+					Assert.True(Ui.Get<ToolStripItem>(form, "toolStripButtonZoomIn").Enabled);
+					Ui.Call(form, "FormPhotoView_KeyDown", form, new KeyEventArgs(Keys.Return | Keys.Shift));
+					Assert.True(form.isFullScreen());
+					Ui.Key(form, Keys.Escape);
+					Ui.Key(form, Keys.Escape);
+					Ui.Pump(200);
+					Assert.True(form.IsDisposed || !form.Visible);
+				}
+				finally
+				{
+					if (!form.IsDisposed) form.Close();
+				}
 			});
 		}
 
