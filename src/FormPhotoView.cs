@@ -34,6 +34,8 @@ namespace mpoView
 			// Windows フォーム デザイナ サポートに必要です。
 			//
 			InitializeComponent();
+			// Mono's ToolStripTextBox takes the width of its text; the n/total box keeps its designed width (80).
+			toolStripTextBoxファイル数.TextBox.MinimumSize = new Size(80, 0);
 		}
 
 		//フォームがロードされたときにイベントハンドラを追加します
@@ -685,7 +687,8 @@ namespace mpoView
 				return;
 			}
 			if (e.KeyCode == Keys.Return) {
-				toolStripContainer.TopToolStripPanel.Validate();
+				// ValidateChildren runs the box's Validating; Mono does not implement Validate.
+				toolStripContainer.TopToolStripPanel.ValidateChildren();
 			}
 		}
 

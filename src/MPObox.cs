@@ -497,11 +497,15 @@ namespace mpoView
 				// A quarter of the spare width, because each half of the canvas holds half of the
 				// interleaved width and its spare space is split on both sides.
 				Int32 offset = (size.Width - interlacedImageRect.Width) >> 2;
+				// Each pane is given by three points (upper-left, upper-right, lower-left): libgdiplus
+				// does not squeeze into a destination rectangle as high as the source.
+				Int32 half = interlacedImageRect.Width >> 1, top = interlacedImageRect.Y, bottom = top + interlacedImageRect.Height;
+				Int32 right = offset + (size.Width >> 1);
 				gra.DrawImage(curs[0],
-					new Rectangle(offset, interlacedImageRect.Y, interlacedImageRect.Width >> 1, interlacedImageRect.Height),
+					new Point[] { new Point(offset, top), new Point(offset + half, top), new Point(offset, bottom) },
 					new Rectangle(posx[0], 0, interlacedImageRect.Width, interlacedImageRect.Height), GraphicsUnit.Pixel);
 				gra.DrawImage(curs[1],
-					new Rectangle(offset + (size.Width >> 1), interlacedImageRect.Y, interlacedImageRect.Width >> 1, interlacedImageRect.Height),
+					new Point[] { new Point(right, top), new Point(right + half, top), new Point(right, bottom) },
 					new Rectangle(posx[1], 0, interlacedImageRect.Width, interlacedImageRect.Height), GraphicsUnit.Pixel);
 				curs[0].Dispose(); curs[1].Dispose();
 			}

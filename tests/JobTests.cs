@@ -80,7 +80,10 @@ namespace mpoView.Tests
 		[Fact]
 		public void J4_DisplayModesRedrawAndTheChoiceIsSaved()
 		{
-			string path = Mpo.Write(Mpo.TempDir(), "photo.mpo", Color.Red, Color.Blue, null, 0, 0, 160, 120);
+			// Each picture has two halves: red|green on the left, blue|yellow on the right.
+			string path = Path.Combine(Mpo.TempDir(), "photo.mpo");
+			File.WriteAllBytes(path, Mpo.Build(Mpo.Jpeg(Color.Red, 160, 120, Color.Lime), Mpo.Jpeg(Color.Blue, 160, 120, Color.Yellow)));
+			Func<Color, bool> green = c => c.G > 180 && c.R < 80, yellow = c => c.R > 180 && c.G > 180 && c.B < 80;
 			Ui.WithForm(form =>
 			{
 				Ui.Open(form, path);
@@ -88,13 +91,13 @@ namespace mpoView.Tests
 				{
 					Ui.Click(form, item);
 					Bitmap shown = Ui.Picture(form);
-					Assert.True(Ui.IsRed(shown.GetPixel(shown.Width / 4, shown.Height / 2)), item);
-					Assert.True(Ui.IsBlue(shown.GetPixel(shown.Width * 3 / 4, shown.Height / 2)), item);
+					Func<int, Color> at = eighth => shown.GetPixel(shown.Width * eighth / 8, shown.Height / 2);
+					Assert.True(Ui.IsRed(at(1)) && green(at(3)) && Ui.IsBlue(at(5)) && yellow(at(7)), item);
 				}
 				Ui.Click(form, "onlyLeftToolStripMenuItem");
-				Assert.True(Ui.IsRed(Ui.Picture(form).GetPixel(80, 60)));
+				Assert.True(Ui.IsRed(Ui.Picture(form).GetPixel(40, 60)));
 				Ui.Click(form, "onlyRightToolStripMenuItem");
-				Assert.True(Ui.IsBlue(Ui.Picture(form).GetPixel(80, 60)));
+				Assert.True(Ui.IsBlue(Ui.Picture(form).GetPixel(40, 60)));
 				Assert.Equal(MPObox.スプリットモード.Ronly, Box(form).SplitMode);
 				Assert.Equal("Only Right", Ui.Get<ToolStripItem>(form, "toolStripSplitButtonスプリット").Text);
 			});
@@ -149,6 +152,9 @@ namespace mpoView.Tests
 					Assert.Equal("mpoView - " + expected, form.Text);
 					return Index(form);
 				};
+				ToolStripTextBox box = Ui.Get<ToolStripTextBox>(form, "toolStripTextBoxファイル数");
+				Assert.Equal(80, box.Width);
+				Action<string> enter = typed => { box.Text = typed; Ui.Call(form, "toolStripTextBoxファイル数_KeyDown", box, new KeyEventArgs(Keys.Return)); };
 				Ui.Open(form, b);
 				Assert.Equal("2/3", Index(form));
 				Assert.Equal("3/3", step(c, () => Ui.Click(form, "toolStripButton次画像")));
@@ -157,18 +163,10 @@ namespace mpoView.Tests
 				Assert.Equal("1/3", step(a, () => Ui.Call(form, "mpoBox_MouseWheel", form, new MouseEventArgs(MouseButtons.None, 0, 0, 0, 120))));
 				Assert.Equal("1/3", step(a, () => Ui.Click(form, "toolStripButton前画像")));
 				Assert.Equal("2/3", step(b, () => Ui.Call(form, "mpoBox_MouseWheel", form, new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120))));
-				ToolStripTextBox box = Ui.Get<ToolStripTextBox>(form, "toolStripTextBoxファイル数");
-				Assert.Equal("3/3", step(c, () =>
-				{
-					box.Text = "3";
-					Ui.Call(form, "toolStripTextBoxファイル数_Validating", box, new CancelEventArgs());
-				}));
+				Assert.Equal("3/3", step(c, () => enter("3")));
 				foreach (string typed in new[] { "0", "4", "x", "3" })
 				{
-					box.Text = typed;
-					CancelEventArgs e = new CancelEventArgs();
-					Ui.Call(form, "toolStripTextBoxファイル数_Validating", box, e);
-					Assert.True(e.Cancel, typed);
+					enter(typed);
 					Assert.Equal("3/3", box.Text);
 				}
 			});
@@ -338,6 +336,10 @@ namespace mpoView.Tests
 				});
 				Ui.Click(form, "toolStripButtonHelp");
 				Assert.Equal("mpoView|Version " + Application.ProductVersion, shown);
+				// ProductVersion is the started program's informational version: the csproj's Version, whole.
+				System.Reflection.Assembly program = typeof(FormPhotoView).Assembly;
+				Assert.Equal(program.GetName().Version.ToString(3), program.GetCustomAttributes(typeof(System.Reflection.AssemblyInformationalVersionAttribute), false)
+					.Cast<System.Reflection.AssemblyInformationalVersionAttribute>().Single().InformationalVersion);
 			});
 		}
 

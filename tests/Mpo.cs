@@ -13,13 +13,15 @@ namespace mpoView.Tests
 	/// </summary>
 	static class Mpo
 	{
-		public static byte[] Jpeg(Color color, int width = 64, int height = 48)
+		/// <summary>A picture of one colour, or of two: color on its left half, rightHalf on its right half.</summary>
+		public static byte[] Jpeg(Color color, int width = 64, int height = 48, Color? rightHalf = null)
 		{
 			using (Bitmap bmp = new Bitmap(width, height))
 			using (Graphics g = Graphics.FromImage(bmp))
 			using (MemoryStream ms = new MemoryStream())
 			{
 				g.Clear(color);
+				if (rightHalf.HasValue) using (Brush b = new SolidBrush(rightHalf.Value)) g.FillRectangle(b, width / 2, 0, width - width / 2, height);
 				bmp.Save(ms, ImageFormat.Jpeg);
 				return ms.ToArray();
 			}
