@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.ComponentModel;
 using System.Configuration.Install;
 using System.Drawing;
 using System.Drawing.Imaging;
