@@ -13,7 +13,7 @@ stubs/libuser32.so: stubs/user32.c
 test: stubs/libuser32.so
 	dotnet build tests/mpoView.Tests.csproj
 	rm -rf tests/bin/home && mkdir -p tests/bin/home
-	HOME=$(CURDIR)/tests/bin/home LD_LIBRARY_PATH=$(CURDIR)/stubs xvfb-run -a -s "-screen 0 1280x1024x24" \
+	HOME=$(CURDIR)/tests/bin/home LD_LIBRARY_PATH=$(CURDIR)/stubs xvfb-run -a -s "-screen 0 1024x1280x24" \
 		timeout 1200 mono $(RUNNER) $(CURDIR)/$(TESTS) -noappdomain
 
 run: build

@@ -178,6 +178,7 @@ namespace mpoView
 			clearSelection();
 			// Only *.mpo files beside the opened file are listed, sorted by full path. This list
 			// drives Prev, Next and the n/total box.
+			path = Path.GetFullPath(path);
 			filesInSourceDir = Directory.GetFiles(Path.GetDirectoryName(path), "*.mpo");
 			Array.Sort(filesInSourceDir);
 			sourcePath = path;
@@ -774,6 +775,7 @@ namespace mpoView
 					if (fit.Width <= sizeScreen.Width) {
 						break;
 					}
+					fit.Width = Math.Min(sizeScreen.Width, sizeWindow.Width);
 					fit.Height = fit.Width * sizeWindow.Height / sizeWindow.Width;
 				}
 			}

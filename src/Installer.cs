@@ -45,8 +45,8 @@ namespace mpoView
         {
             base.Uninstall(savedState);
 
-            // The same name and version arguments as in Install are needed to remove the matching
-            // association.
+            // The name must be the association's App value; the program key removed is the one
+            // the association names, whichever version made it.
             utilForm.unassociateFileExtension(
                 ".mpo", Context.Parameters["pn"], Context.Parameters["pv"].Split(',')[0]);
 

@@ -70,7 +70,7 @@ namespace mpoView
 		private String mpoPath = null;
 		private ParserExif[] exif = null;
 		private Int32[] parallax = null;
-		private Boolean isNoParallax = false;
+		private Boolean isNoParallax = true;
 		public Int32[] Parallax
 		{
 			set
@@ -269,11 +269,11 @@ namespace mpoView
 				for (Int32 i = 0; i < 2; i++)
 				{
 					// The Bitmap keeps reading its stream, so the JPEG streams are rewound and
-					// parsed for Exif before they are closed.
+					// parsed for Exif, then left open for the Bitmap.
 					bmps[i] = new Bitmap(defjpgs[i]);
 					defjpgs[i].Seek(0, SeekOrigin.Begin);
 					pexifs[i] = new ParserExif(defjpgs[i], ParserExif.解析モード.JPGファイル);
-					defjpgs[i].Close(); defjpgs[i] = null;
+					defjpgs[i] = null;
 				}
 				exif = pexifs;
 				parallax = UtilMPO.getParallax(pexifs);
@@ -300,6 +300,7 @@ namespace mpoView
 			catch (Exception ex)
 			{
 				for (Int32 i = 0; i < 2; i++) if (bmps[i] != null) bmps[i].Dispose();
+				if (curBmps == bmps) curBmps = null;
 				// A failed load is reported through the same event, with the reason in message.
 				e.message = ex.Message;
 			}
@@ -313,11 +314,12 @@ namespace mpoView
 			EventHandler<ImageLoadedEventArgs> handler = ImageLoaded;
 			if (handler != null)
 			{
-				// A load may run on a worker thread; the handler is then marshalled to the UI
-				// thread, and the event carries canvas itself, so handlers must not dispose
-				// it.
+				// A load may run on a worker thread; the handler is then posted to the UI thread
+				// without waiting, so a UI thread that waits for lockLoadImage or for the worker
+				// cannot deadlock it. The event carries canvas itself, so handlers must not
+				// dispose it.
 				if (this.InvokeRequired)	// Invokeが必要かチェック
-					this.Invoke(handler, this, e);			// 渡されたデリゲートでイベントを呼び出す
+					this.BeginInvoke(handler, this, e);			// 渡されたデリゲートでイベントを呼び出す
 				else
 					handler(this, e);
 			}
@@ -335,10 +337,10 @@ namespace mpoView
 				canvas.Dispose();
 				canvas = null;
 			}
-			// setPicImage touches the PictureBox, so a call from another thread is marshalled to
-			// the UI thread.
+			// setPicImage touches the PictureBox, so a call from another thread is posted to the
+			// UI thread, without waiting, as the ImageLoaded event is.
 			if (this.InvokeRequired)	// Invokeが必要かチェック
-				this.Invoke((MethodInvoker)delegate
+				this.BeginInvoke((MethodInvoker)delegate
 				{
 					setPicImage(null);
 				});
@@ -435,7 +437,7 @@ namespace mpoView
 		{
 			Bitmap bitmap = new Bitmap(size.Width, size.Height);
 			Graphics gra = Graphics.FromImage(bitmap);
-			gra.FillRectangle(new SolidBrush(this.BackColor),
+			using (SolidBrush brush = new SolidBrush(this.BackColor)) gra.FillRectangle(brush,
 					0, 0, bitmap.Width, bitmap.Height);
 
 			// lrMode 正方向 puts the left image (index 0) in the left half; 逆方向 swaps the halves
@@ -465,7 +467,7 @@ namespace mpoView
 		{
 			Bitmap bitmap = new Bitmap(size.Width, size.Height);
 			Graphics gra = Graphics.FromImage(bitmap);
-			gra.FillRectangle(new SolidBrush(this.BackColor),
+			using (SolidBrush brush = new SolidBrush(this.BackColor)) gra.FillRectangle(brush,
 					0, 0, bitmap.Width, bitmap.Height);
 
 			// 正の場合は左、負の場合は右
@@ -527,7 +529,7 @@ namespace mpoView
 				size.Width, size.Height);
 			Bitmap bitmap = new Bitmap(size.Width, size.Height);
 			Graphics gra = Graphics.FromImage(bitmap);
-			gra.FillRectangle(new SolidBrush(colorBG),
+			using (SolidBrush brush = new SolidBrush(colorBG)) gra.FillRectangle(brush,
 					0, 0, bitmap.Width, bitmap.Height);
 
 			// 正の場合は左、負の場合は右
@@ -869,7 +871,7 @@ namespace mpoView
 						PAINTSTRUCT ps;
 						BeginPaint(this.Handle, out ps);
 						Graphics gra = this.CreateGraphics();
-						gra.FillRectangle(Brushes.Black, ps.rcPaint.left, ps.rcPaint.top, ps.rcPaint.right, ps.rcPaint.bottom);
+						gra.FillRectangle(Brushes.Black, ps.rcPaint.left, ps.rcPaint.top, ps.rcPaint.right - ps.rcPaint.left, ps.rcPaint.bottom - ps.rcPaint.top);
 						if (mpoPath != null)
 						{
 							Font font = new System.Drawing.Font(@"MS UI Gothic", 14f);
@@ -877,6 +879,7 @@ namespace mpoView
 								TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter |
 								TextFormatFlags.WordBreak;
 							TextRenderer.DrawText(gra, @"Loading " + mpoPath, font, this.ClientRectangle, Color.White, Color.Black, flags);
+							font.Dispose();
 						}
 						gra.Dispose();
 						EndPaint(this.Handle, ref ps);

@@ -63,6 +63,7 @@ namespace mpoView
                 {
                     // c counts the D8 byte's predecessor too, so c - 1 points at the FF.
                     if (b == 216) return c - 1;
+                    f = b == 255;
                 }
                 else
                 {

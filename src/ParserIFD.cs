@@ -408,9 +408,8 @@ namespace mpoView
 					case IfdData.paramFormat.unsigned32bit:
 					case IfdData.paramFormat.signed32bit:
 						d.paramUInt = new uint[length];
-						// A count of 0 still allocates an empty array, and assigning index 0 then
-						// throws; only a count of 1 is stored inline.
-						if (length <= 1)
+						// Only a count of 1 is stored inline; a count of 0 reads nothing.
+						if (length == 1)
 						{
 							d.paramUInt[0] = value;
 						}
@@ -432,7 +431,7 @@ namespace mpoView
 						break;
 					case IfdData.paramFormat.signedFloat:
 						d.paramFloat = new float[length];
-						if (length <= 1)
+						if (length == 1)
 						{
 							// The inline float bits are already in host order after readUInt, so
 							// they are reinterpreted without another swap.

@@ -87,7 +87,7 @@ namespace mpoView
                         // one 65536 read and then 34464.
                         int len = (int)Math.Min(buf.Length, size[i] - readsize);
                         readsize += len;
-                        src.Read(buf, 0, len);
+                        len = src.Read(buf, 0, len);
                         ms[i].Write(buf, 0, len);
                     }
                 }
@@ -139,7 +139,7 @@ namespace mpoView
             Bitmap bmpIltImg = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
             Graphics gra = Graphics.FromImage(bmpIltImg);
 
-            gra.FillRectangle(new SolidBrush(color), 0, 0, width, height);  //レターボックスを塗りつぶす
+            using (SolidBrush brush = new SolidBrush(color)) gra.FillRectangle(brush, 0, 0, width, height);  //レターボックスを塗りつぶす
 
             // Even rows come from imgSrc[0] and odd rows from imgSrc[1], so order decides which
             // eye lands on even rows.

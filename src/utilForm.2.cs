@@ -274,6 +274,7 @@ namespace mpoView
 			if (extKey != null)
 			{
 				isCorrectKey = productName.Equals((string)extKey.GetValue("App", ""));
+				appName = (string)extKey.GetValue("", appName);
 				extKey.Close();
 			}
 			// Nothing is deleted unless the extension is registered to this product.

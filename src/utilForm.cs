@@ -31,7 +31,7 @@ namespace mpoView
 			else
 			{
 				// 縦長の場合
-				re_h = Math.Min(src.Height, src.Width * ratio);
+				re_h = Math.Min(src.Height, src.Width / ratio);
 				re_w = Math.Round(re_h * ratio);
 			}
 			return new Size((int)re_w, (int)re_h);
@@ -105,7 +105,7 @@ namespace mpoView
 			Bitmap imgDst = new Bitmap(imgSrc, dstW, dstH);
 			Graphics gr = Graphics.FromImage(imgDst);
 
-			gr.FillRectangle(new SolidBrush(color), 0, 0, dstW, dstH);
+			using (SolidBrush brush = new SolidBrush(color)) gr.FillRectangle(brush, 0, 0, dstW, dstH);
 			gr.InterpolationMode = InterpolationMode.Bilinear;
 			gr.DrawImage(imgSrc, dstRect);
 			gr.Dispose();
@@ -266,12 +266,11 @@ namespace mpoView
 			}
 			catch (Exception)
 			{
-				return null;
-			}
-			finally
-			{
+				// The Bitmap keeps reading its stream, so the stream is closed only when no
+				// Bitmap was made.
 				if (ms != null)
 					ms.Close();
+				return null;
 			}
 		}
 

@@ -46,6 +46,20 @@ namespace mpoView.Tests
 				Bitmap shown = Ui.Picture(form);
 				Assert.True(Ui.IsRed(shown.GetPixel(shown.Width / 4, shown.Height / 2)));
 				Assert.True(Ui.IsBlue(shown.GetPixel(shown.Width * 3 / 4, shown.Height / 2)));
+				// A bare file name, as a command line gives it, is taken in the current folder.
+				string cwd = Environment.CurrentDirectory;
+				Environment.CurrentDirectory = Path.GetDirectoryName(path);
+				try { Ui.Open(form, "photo.mpo"); } finally { Environment.CurrentDirectory = cwd; }
+				Assert.Equal("mpoView - " + path, form.Text);
+				Assert.Equal("1/1", Index(form));
+				// Closing while a large file loads does not wait forever for the loader.
+				string large = Mpo.Write(Path.GetDirectoryName(path), "large.mpo", Color.Red, Color.Blue, null, 0, 0, 4000, 3000);
+				FormPhotoView closing = new FormPhotoView();
+				closing.Show();
+				Ui.Call(closing, "setCurrentFile", large);
+				Ui.WaitFor(() => large.Equals(Box(closing).MPOpath));
+				closing.Close();
+				Assert.True(closing.IsDisposed);
 			});
 		}
 
@@ -73,6 +87,13 @@ namespace mpoView.Tests
 				Ui.Open(form, good);
 				Assert.Equal("mpoView - " + good, form.Text);
 				Assert.Equal("2/2", Index(form));
+				// A box that was never laid out has no room for the picture: the load fails and keeps no picture.
+				using (MPObox unplaced = new MPObox())
+				{
+					unplaced.MPOpath = good;
+					Assert.Null(unplaced.MPOpath);
+					Assert.Equal(new Size(0, 0), unplaced.ImageSize);
+				}
 			});
 		}
 
@@ -181,6 +202,10 @@ namespace mpoView.Tests
 			{
 				Ui.Open(form, small);
 				Size outer = Ui.Get<Size>(form, "sizeCtrlOuter");
+				// A window as tall as wide, wider than the portrait screen the tests run on.
+				Ui.Open(form, Mpo.Write(dir, "c.mpo", Color.Red, Color.Blue, null, 0, 0, 1100 - outer.Width, 1100 - outer.Height));
+				Assert.True(form.Width <= Screen.GetBounds(form).Width);
+				Ui.Open(form, small);
 				Ui.Click(form, "toolStripButtonZoomIn");
 				Assert.Equal(new Size(352 + outer.Width, 264 + outer.Height), form.Size);
 				Ui.Pump(400);
@@ -345,18 +370,18 @@ namespace mpoView.Tests
 		[Fact]
 		public void J13_InstallAssociatesMpoAndUninstallRemovesIt()
 		{
-			Func<Installer> host = () =>
+			Func<string, Installer> host = version =>
 			{
 				Installer installer = new Installer();
 				installer.Context = new InstallContext();
 				installer.Context.Parameters["pn"] = "mpoView";
-				installer.Context.Parameters["pv"] = "1.2,beta";
+				installer.Context.Parameters["pv"] = version;
 				installer.Context.Parameters["dir"] = @"C:\App\";
 				return installer;
 			};
 			Registry.ClassesRoot.DeleteSubKeyTree(".mpo", false);
 			Registry.CurrentUser.CreateSubKey(FormPhotoView.REGKEY).Close();
-			host().Install(new Hashtable());
+			host("1.2,beta").Install(new Hashtable());
 			using (RegistryKey ext = Registry.ClassesRoot.OpenSubKey(".mpo"))
 			{
 				Assert.Equal("mpoView.1.2", ext.GetValue(""));
@@ -364,13 +389,18 @@ namespace mpoView.Tests
 			}
 			using (RegistryKey open = Registry.ClassesRoot.OpenSubKey(@"mpoView.1.2\shell\open\command"))
 				Assert.Equal("\"C:\\App\\mpoView.exe\" \"%1\"", open.GetValue(""));
-			host().Uninstall(new Hashtable());
+			host("1.2,beta").Uninstall(new Hashtable());
 			Assert.Null(Registry.ClassesRoot.OpenSubKey(".mpo"));
 			Assert.Null(Registry.ClassesRoot.OpenSubKey("mpoView.1.2"));
 			Assert.Null(Registry.CurrentUser.OpenSubKey(FormPhotoView.REGKEY));
+			// Uninstalling a later version removes the association that the earlier one made.
+			host("1.2,beta").Install(new Hashtable());
+			host("1.3").Uninstall(new Hashtable());
+			Assert.Null(Registry.ClassesRoot.OpenSubKey(".mpo"));
+			Assert.Null(Registry.ClassesRoot.OpenSubKey("mpoView.1.2"));
 
 			using (RegistryKey other = Registry.ClassesRoot.CreateSubKey(".mpo")) other.SetValue("App", "Other");
-			host().Install(new Hashtable());
+			host("1.2,beta").Install(new Hashtable());
 			using (RegistryKey ext = Registry.ClassesRoot.OpenSubKey(".mpo")) Assert.Equal("Other", ext.GetValue("App"));
 			Assert.Null(Registry.ClassesRoot.OpenSubKey("mpoView.1.2"));
 			Registry.ClassesRoot.DeleteSubKeyTree(".mpo");

@@ -28,6 +28,8 @@ namespace mpoView.Tests
 			Assert.Equal(left.Skip(2), l.ToArray().Skip((int)l.Length - left.Length + 2));
 			Assert.Equal(right.Skip(2), r.ToArray().Skip((int)r.Length - right.Length + 2));
 			Assert.Equal(Color.Blue.ToArgb() & 0xF0F0F0, new Bitmap(r).GetPixel(40, 30).ToArgb() & 0xF0F0F0);
+			// An FF followed by another byte, then a D8, is no image start.
+			Assert.Equal(new[] { 80, 60 }, new ParserExif(new MemoryStream(new byte[] { 0xFF, 0, 0xD8 }.Concat(left).ToArray()), ParserExif.解析モード.JPGファイル).ピクセル数);
 		}
 
 		[Fact]
@@ -63,6 +65,14 @@ namespace mpoView.Tests
 			Assert.Equal(2, entries.Length);
 			Assert.True(entries[0].is代表画像);
 			Assert.Equal(MPdesc.MP種別.マルチビュー個別画像立体視, entries[1].種別コード);
+			// The version entry made 32-bit integer, then float, with no values: the index still reads.
+			byte[] version = { 0xB0, 0x00, 0, 7, 0, 0, 0, 4 };
+			at = Enumerable.Range(0, mpo.Length).First(i => mpo.Skip(i).Take(version.Length).SequenceEqual(version));
+			foreach (byte format in new byte[] { 4, 11 })
+			{
+				mpo[at + 3] = format; mpo[at + 7] = 0;
+				Assert.Equal(2, new ParserExif(new MemoryStream(mpo)).MPフォーマット付属情報.Length);
+			}
 		}
 	}
 }

@@ -73,6 +73,9 @@ namespace mpoView.Tests
 			// Neither contains the other: a narrower source fills the height, a wider one the width.
 			Assert.Equal(new Rectangle(75, 0, 50, 200), utilForm.calcResizePicture(100, 400, 200, 200));
 			Assert.Equal(new Rectangle(0, 75, 200, 50), utilForm.calcResizePicture(400, 100, 200, 200));
+			// The largest part of a picture with a given aspect: a wide and a tall one.
+			Assert.Equal(new Size(800, 450), utilForm.calcAspectedPicture(new Size(800, 600), new Size(16, 9)));
+			Assert.Equal(new Size(400, 600), utilForm.calcAspectedPicture(new Size(800, 600), new Size(400, 600)));
 		}
 
 		[Fact]
