@@ -693,7 +693,7 @@ namespace mpoView
 			}
 		}
 
-		void toolStripButtonZoomUp_Click(object sender, EventArgs e) {
+		void toolStripButtonZoomIn_Click(object sender, EventArgs e) {
 			if (mpoBox.MPOpath == null) {
 				return;
 			}
@@ -718,7 +718,7 @@ namespace mpoView
 			updateZoom(ratio / 1.1f);
 		}
 
-		void toolStripButtonZoomDiable_Click(object sender, EventArgs e) {
+		void toolStripButtonZoomDisable_Click(object sender, EventArgs e) {
 			if (mpoBox.MPOpath == null) {
 				return;
 			}
@@ -810,11 +810,11 @@ namespace mpoView
 		void FormPhotoView_DragLeave(object sender, EventArgs e) {
 		}
 
-		void toolStripButtonPalallaxLeft_Click(object sender, EventArgs e) {
+		void toolStripButtonParallaxLeft_Click(object sender, EventArgs e) {
 			shiftParallax(-1);
 		}
 
-		void toolStripButtonPalallaxRight_Click(object sender, EventArgs e) {
+		void toolStripButtonParallaxRight_Click(object sender, EventArgs e) {
 			shiftParallax(1);
 		}
 	}

@@ -362,7 +362,7 @@ namespace mpoView
       this.toolStripButtonZoomIn.Name = "toolStripButtonZoomIn";
       this.toolStripButtonZoomIn.Size = new System.Drawing.Size(23, 22);
       this.toolStripButtonZoomIn.Text = "Zoom In";
-      this.toolStripButtonZoomIn.Click += new System.EventHandler(this.toolStripButtonZoomUp_Click);
+      this.toolStripButtonZoomIn.Click += new System.EventHandler(this.toolStripButtonZoomIn_Click);
       // 
       // toolStripButtonZoomOut
       // 
@@ -382,7 +382,7 @@ namespace mpoView
       this.toolStripButtonZoomDisable.Name = "toolStripButtonZoomDisable";
       this.toolStripButtonZoomDisable.Size = new System.Drawing.Size(23, 22);
       this.toolStripButtonZoomDisable.Text = "Full Scale";
-      this.toolStripButtonZoomDisable.Click += new System.EventHandler(this.toolStripButtonZoomDiable_Click);
+      this.toolStripButtonZoomDisable.Click += new System.EventHandler(this.toolStripButtonZoomDisable_Click);
       // 
       // toolStripSeparator4
       // 
@@ -397,7 +397,7 @@ namespace mpoView
       this.toolStripButtonParallaxLeft.Name = "toolStripButtonParallaxLeft";
       this.toolStripButtonParallaxLeft.Size = new System.Drawing.Size(23, 22);
       this.toolStripButtonParallaxLeft.Text = "Shift Parallax Left";
-      this.toolStripButtonParallaxLeft.Click += new System.EventHandler(this.toolStripButtonPalallaxLeft_Click);
+      this.toolStripButtonParallaxLeft.Click += new System.EventHandler(this.toolStripButtonParallaxLeft_Click);
       // 
       // toolStripButtonParallaxRight
       // 
@@ -407,7 +407,7 @@ namespace mpoView
       this.toolStripButtonParallaxRight.Name = "toolStripButtonParallaxRight";
       this.toolStripButtonParallaxRight.Size = new System.Drawing.Size(23, 22);
       this.toolStripButtonParallaxRight.Text = "Shift Parallax Right";
-      this.toolStripButtonParallaxRight.Click += new System.EventHandler(this.toolStripButtonPalallaxRight_Click);
+      this.toolStripButtonParallaxRight.Click += new System.EventHandler(this.toolStripButtonParallaxRight_Click);
       // 
       // toolStripSeparator2
       // 
