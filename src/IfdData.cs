@@ -23,7 +23,7 @@ namespace mpoView
 
         public enum tagId
         {
-            MakerNote = 0x927C, Maker = 0x010F, SubIFD = 0x8769, InterCompat = 0xA005, MP = 0xB001, MPFentory = 0xB002,
+            MakerNote = 0x927C, Maker = 0x010F, SubIFD = 0x8769, InterCompat = 0xA005, MP = 0xB001, MPFentry = 0xB002,
         }
         /// <summary>
         /// The values 1 to 12 follow the EXIF/TIFF field type codes in order, so a type code read

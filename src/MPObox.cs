@@ -241,7 +241,7 @@ namespace mpoView
 		}
 
 		private Object lockLoadImage = new Object();
-		private Boolean isDestroied;
+		private Boolean isDestroyed;
 		private const Int32 WM_DESTROY = 0x0002;
 		private const Int32 WM_PAINT = 0x000F;
 
@@ -254,10 +254,10 @@ namespace mpoView
 			ImageLoadedEventArgs e = new ImageLoadedEventArgs();
 			try
 			{
-				// isDestroied is set under the same lock once the window gets WM_DESTROY, so a
+				// isDestroyed is set under the same lock once the window gets WM_DESTROY, so a
 				// load that starts after destruction returns false without touching disposed
 				// controls.
-				if (isDestroied) return false;
+				if (isDestroyed) return false;
 
 				// 形式判定
 				if (!UtilMPO.isMPO(path)) throw new Exception(mpoView.Properties.Resources.画像非MPOエラー);
@@ -477,11 +477,11 @@ namespace mpoView
 			{
 				// 縁付けと、重ねた時の位置関係の算出
 				Int32[] spos;
-				Size deffSize;
+				Size resizedSize;
 				Rectangle viewArea;
 				Rectangle interlacedImageRect;
 				interlacedImageRect = UtilMPO.calcInterleavedImageSize(curBmps[0].Width, curBmps[0].Height,
-					size.Width, size.Height, parallax, out deffSize, out spos, out viewArea);
+					size.Width, size.Height, parallax, out resizedSize, out spos, out viewArea);
 
 				// コピー先矩形の作成
 				Int32 abspos = Math.Abs(spos[0]);
@@ -494,8 +494,8 @@ namespace mpoView
 
 				// 描画元画像の新規作成と描画
 				Bitmap[] curs = new Bitmap[2];
-				curs[idx] = utilForm.stretchImage(curBmps[0], deffSize.Width, deffSize.Height, this.BackColor);
-				curs[idx ^ 1] = utilForm.stretchImage(curBmps[1], deffSize.Width, deffSize.Height, this.BackColor);
+				curs[idx] = utilForm.stretchImage(curBmps[0], resizedSize.Width, resizedSize.Height, this.BackColor);
+				curs[idx ^ 1] = utilForm.stretchImage(curBmps[1], resizedSize.Width, resizedSize.Height, this.BackColor);
 				// A quarter of the spare width, because each half of the canvas holds half of the
 				// interleaved width and its spare space is split on both sides.
 				Int32 offset = (size.Width - interlacedImageRect.Width) >> 2;
@@ -856,7 +856,7 @@ namespace mpoView
 				case WM_DESTROY:
 					lock (lockLoadImage)
 					{
-						isDestroied = true;
+						isDestroyed = true;
 					}
 					break;
 				case WM_PAINT:

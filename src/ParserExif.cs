@@ -19,7 +19,7 @@ namespace mpoView
         public IfdData[][] IFD_APP1 { get { return lstIfdAPP1.ToArray(); } }
         public int[] ピクセル数 { get { return new int[] { width, height }; } }
         public enum 解析モード { MPOファイル, JPGファイル };
-        public enum 視差情報タイプ { NindendoDS, FUJIFILM };
+        public enum 視差情報タイプ { NintendoDS, FUJIFILM };
 
         private Stream ms;
 

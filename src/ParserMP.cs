@@ -45,11 +45,11 @@ namespace mpoView
 						// The MP tag must come before the entry tag in the IFD, or mpd is still
 						// null when the entries are read.
 						uint entryCount = i.paramUInt[0];
-						IfdData entries = ifd.FirstOrDefault(e => e != null && e.tag == IfdData.tagId.MPFentory && e.paramByte != null);
+						IfdData entries = ifd.FirstOrDefault(e => e != null && e.tag == IfdData.tagId.MPFentry && e.paramByte != null);
 						uint available = entries == null ? 0 : (uint)(entries.paramByte.Length / 16);
 						mpd = new MPdesc[Math.Min(entryCount, available)];
 						break;
-					case IfdData.tagId.MPFentory:
+					case IfdData.tagId.MPFentry:
 						for (int j = 0; j < mpd.Length; j++)
 						{
 							MPdesc mak = new MPdesc();

@@ -162,7 +162,7 @@ namespace mpoView
         }
 
         // インタリーブ画像の座標計算
-        public static Rectangle calcInterleavedImageSize(int srcW,int srcH,int width, int height, int[] parallax,out Size resizedSize,out int[] resizedParallx, out Rectangle dstRect)
+        public static Rectangle calcInterleavedImageSize(int srcW,int srcH,int width, int height, int[] parallax,out Size resizedSize,out int[] resizedParallax, out Rectangle dstRect)
         {
             dstRect = utilForm.calcResizePicture(srcW, srcH, width, height);
             int rw, rh,ax,ay,iw,ih,prx;
@@ -202,7 +202,7 @@ namespace mpoView
                 ay = (height - ih) >> 1;
             }
             resizedSize = new Size(rw, rh);
-            resizedParallx = new int[]{prx,0};
+            resizedParallax = new int[]{prx,0};
 
             return new Rectangle(ax, ay, iw, ih);
         }
