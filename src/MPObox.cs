@@ -89,14 +89,14 @@ namespace mpoView
 			{
 				if (!isNoParallax)
 				{
-					// Element 4 holds the camera kind, so CameraType reads parallax[4] only when
-					// getParallax returned real data; the zeroed fallback has four elements and is
-					// never indexed here.
-					switch (parallax[4])
+					// The element at 視差情報タイプ_インデックス holds the camera kind, so CameraType reads
+					// it only when getParallax returned real data; the zeroed fallback has four
+					// elements and is never indexed here.
+					switch ((ParserExif.視差情報タイプ)parallax[ParserExif.視差情報タイプ_インデックス])
 					{
-						case 0:
+						case ParserExif.視差情報タイプ.NintendoDS:
 							return カメラ機種.Nintendo3DS;
-						case 1:
+						case ParserExif.視差情報タイプ.FUJIFILM:
 							return カメラ機種.FinePix3D;
 					}
 				}
@@ -442,7 +442,7 @@ namespace mpoView
 
 			// lrMode 正方向 puts the left image (index 0) in the left half; 逆方向 swaps the halves
 			// through idx ^ 1.
-			Int32 idx = (int)lrMode == 0 ? 0 : 1;
+			Int32 idx = lrMode == 左右モード.正方向 ? 0 : 1;
 
 			gra.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bilinear;
 			Size orig = curBmps[0].Size;
@@ -471,7 +471,7 @@ namespace mpoView
 					0, 0, bitmap.Width, bitmap.Height);
 
 			// 正の場合は左、負の場合は右
-			Int32 idx = (int)lrMode == 0 ? 0 : 1;
+			Int32 idx = lrMode == 左右モード.正方向 ? 0 : 1;
 
 			gra.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bilinear;
 			{
@@ -533,7 +533,7 @@ namespace mpoView
 					0, 0, bitmap.Width, bitmap.Height);
 
 			// 正の場合は左、負の場合は右
-			Int32 idx = (int)lrMode == 0 ? 0 : 1;
+			Int32 idx = lrMode == 左右モード.正方向 ? 0 : 1;
 
 			gra.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bilinear;
 			gra.DrawImage(curBmps[idx],

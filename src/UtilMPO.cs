@@ -264,7 +264,7 @@ namespace mpoView
                                     // 128 + 2, negated.
                                     int val = ((byte)(ms - 0xc0) << 8) + ls;
                                     int m = -(int)Math.Round(Math.Pow(2, (val / 128.0) + 2));
-                                    return new int[] { 100 * (short)m, 0, 0, 0, 0 };    //視差はもともと0-1ではなく%で入ってる
+                                    return new int[] { 100 * (short)m, 0, 0, 0, (int)ParserExif.視差情報タイプ.NintendoDS };    //視差はもともと0-1ではなく%で入ってる
                                 }
                             }
                             catch (Exception) { }
