@@ -53,31 +53,31 @@ namespace mpoView
         /// </summary>
         public long findSOI()
         {
-            long c = 0;
-            bool f = false;
+            long count = 0;
+            bool isAfterFF = false;
             int b;
 
             while ((b = ms.ReadByte()) != -1)
             {
-                if (f)
+                if (isAfterFF)
                 {
-                    // c counts the D8 byte's predecessor too, so c - 1 points at the FF.
-                    if (b == 216) return c - 1;
-                    f = b == 255;
+                    // count counts the D8 byte's predecessor too, so count - 1 points at the FF.
+                    if (b == 0xD8) return count - 1;
+                    isAfterFF = b == 0xFF;
                 }
                 else
                 {
-                    f = b == 255;
+                    isAfterFF = b == 0xFF;
                 }
-                c++;
+                count++;
             }
             throw new IOException();
         }
 
         public void analyze(解析モード mode)
         {
-            byte[] l = new byte[2];      //2byte
-            byte[] u = new byte[2];      //2byte
+            byte[] marker = new byte[2];      //2byte
+            byte[] length = new byte[2];      //2byte
             // The MP index found in the first image sets nImages, so later images are only visited
             // once APP2 has been parsed; in JPG mode only the first image is read.
             for (int i = 0; i < (mode == 解析モード.MPOファイル ? nImages : 1); i++)
@@ -86,28 +86,28 @@ namespace mpoView
                 long start = ms.Position;
                 // Skips the two SOI bytes so the next read is the first marker.
                 ms.Seek(start + findSOI() + 2, SeekOrigin.Begin);
-                bool flag = false;
-                for (long j = ms.Position; j < ms.Length && !flag; j = ms.Position)
+                bool isSOS = false;
+                for (long j = ms.Position; j < ms.Length && !isSOS; j = ms.Position)
                 {
-                    ms.Read(l, 0, 2);
-                    ms.Read(u, 0, 2);
+                    ms.Read(marker, 0, 2);
+                    ms.Read(length, 0, 2);
                     // Segment lengths are big-endian, while BitConverter follows the machine
                     // order, so the bytes are swapped first.
-                    Array.Reverse(u);
-                    ushort ml = BitConverter.ToUInt16(u,0);
+                    Array.Reverse(length);
+                    ushort segmentLength = BitConverter.ToUInt16(length,0);
                     // The length includes its own two bytes, so anything below 2 cannot be a valid
                     // segment.
-                    if (ml < 2) throw new IOException();
+                    if (segmentLength < 2) throw new IOException();
                     long next = ms.Position;
-                    ushort idm = (ushort)((l[0] << 8) | l[1]);
-                    parseMarker(idm, ml);
+                    ushort markerId = (ushort)((marker[0] << 8) | marker[1]);
+                    parseMarker(markerId, segmentLength);
                     // Seeks from the saved position so the next marker is found even if
                     // parseMarker read only part of the segment.
-                    ms.Seek(next + ml - 2, SeekOrigin.Begin);
+                    ms.Seek(next + segmentLength - 2, SeekOrigin.Begin);
                     // Stops at SOS, since the compressed data after it holds no segment lengths.
-                    flag = idm == 0xffda;
+                    isSOS = markerId == 0xffda;
                 }
-                if (!flag) throw new IOException();
+                if (!isSOS) throw new IOException();
             }
             // A plain JPEG has no MP index, so the whole stream is treated as one image at offset
             // 0.
@@ -164,9 +164,9 @@ namespace mpoView
                         byte[] pix = new byte[2];
                         ms.ReadByte();    //データ精度
                         ms.Read(pix, 0, 2);
-                        height = (((int)pix[0]) << 8) + pix[1];
+                        height = (pix[0] << 8) + pix[1];
                         ms.Read(pix, 0, 2);
-                        width = (((int)pix[0]) << 8) + pix[1];
+                        width = (pix[0] << 8) + pix[1];
                     }
                     break;
             }

@@ -52,18 +52,18 @@ namespace mpoView
 					case IfdData.tagId.MPFentry:
 						for (int j = 0; j < mpd.Length; j++)
 						{
-							MPdesc mak = new MPdesc();
-							mpd[j] = mak;
-							uint idat = readUInt(i.paramByte, j * 16 + 0);
-							mak.is従属親画像 = (idat & 0x80000000) != 0;
-							mak.is従属子画像 = (idat & 0x40000000) != 0;
-							mak.is代表画像 = (idat & 0x20000000) != 0;
-							mak.データ形式 = (int)((idat >> 24) & 0x7);
-							mak.種別コード = (MPdesc.MP種別)(idat & 0x00ffffff);
-							mak.データサイズ = readUInt(i.paramByte, j * 16 + 4);
+							MPdesc entry = new MPdesc();
+							mpd[j] = entry;
+							uint attribute = readUInt(i.paramByte, j * 16 + 0);
+							entry.is従属親画像 = (attribute & 0x80000000) != 0;
+							entry.is従属子画像 = (attribute & 0x40000000) != 0;
+							entry.is代表画像 = (attribute & 0x20000000) != 0;
+							entry.データ形式 = (int)((attribute >> 24) & 0x7);
+							entry.種別コード = (MPdesc.MP種別)(attribute & 0x00ffffff);
+							entry.データサイズ = readUInt(i.paramByte, j * 16 + 4);
 							// The first image's offset is absolute (zero, the file start); later
 							// offsets are relative to the MPF TIFF header.
-							mak.データオフセット = readUInt(i.paramByte, j * 16 + 8) + (j == 0 ? 0 : startTIFF);
+							entry.データオフセット = readUInt(i.paramByte, j * 16 + 8) + (j == 0 ? 0 : startTIFF);
 						}
 						break;
 				}
