@@ -94,20 +94,16 @@ namespace mpoView
 
 			public int CompareTo(object obj)
 			{
-				string r = ((StringSorter)obj).index;
+				string other = ((StringSorter)obj).index;
 				// Compares character by character; when one string is a prefix of the other, the
 				// shorter sorts first.
-				for (int posSelf = 0, posOther = 0; posSelf < index.Length && posOther < r.Length; posSelf++, posOther++)
+				for (int posSelf = 0, posOther = 0; posSelf < index.Length && posOther < other.Length; posSelf++, posOther++)
 				{
-					string strSelf = index.Substring(posSelf, 1);
-					string strOther = r.Substring(posOther, 1);
-					char j = (strSelf.ToCharArray()[0]);
-					char h = (strOther.ToCharArray()[0]);
-					int i = compareChar(j, h);
+					int i = compareChar(index[posSelf], other[posOther]);
 					if (i != 0)
 						return i;
 				}
-				return index.Length - r.Length;
+				return index.Length - other.Length;
 			}
 			static bool IsZenkaku(char c)
 			{
