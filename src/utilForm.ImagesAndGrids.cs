@@ -18,8 +18,7 @@ namespace mpoView
 		public static Size calcAspectedPicture(Size src, Size aspect)
 		{
 			// Returns the largest size with the aspect ratio that fits inside src; e.g. 4000x3000
-			// with 16:9 gives 3000 by... width min(4000, 5333)=4000, height
-			// round(4000/1.777)=2250.
+			// with 16:9 gives 4000x2250.
 			double ratio = (double)aspect.Width / aspect.Height;
 			double re_w, re_h;
 			if (ratio >= 1.0)
