@@ -405,12 +405,10 @@ namespace mpoView
 
 		private Bitmap createImagePair(Size size, ref Size imageSize, Int32 idx)
 		{
-			Bitmap pair = curBmps[idx];
-
 			Bitmap bitmap = new Bitmap(size.Width, size.Height);
 			Graphics gra = Graphics.FromImage(bitmap);
 			gra.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bilinear;
-			gra.DrawImage(pair, 0, 0, size.Width, size.Height);
+			gra.DrawImage(curBmps[idx], 0, 0, size.Width, size.Height);
 			gra.Dispose();
 
 			imageSize.Width = bitmap.Width;
@@ -525,7 +523,7 @@ namespace mpoView
 		{
 			// The pair is fitted as one image twice as wide as a single photo; for example two
 			// 640×480 images fit as 1280×480 before scaling.
-			Rectangle interlacedImageRect = utilForm.calcResizePicture(curBmps[0].Width << 1, curBmps[0].Height,
+			Rectangle pairRect = utilForm.calcResizePicture(curBmps[0].Width << 1, curBmps[0].Height,
 				size.Width, size.Height);
 			Bitmap bitmap = new Bitmap(size.Width, size.Height);
 			Graphics gra = Graphics.FromImage(bitmap);
@@ -537,16 +535,16 @@ namespace mpoView
 
 			gra.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bilinear;
 			gra.DrawImage(curBmps[idx],
-				interlacedImageRect.X, interlacedImageRect.Y,
-				interlacedImageRect.Width >> 1, interlacedImageRect.Height);
+				pairRect.X, pairRect.Y,
+				pairRect.Width >> 1, pairRect.Height);
 			gra.DrawImage(curBmps[idx ^ 1],
-				interlacedImageRect.X + (interlacedImageRect.Width >> 1), interlacedImageRect.Y,
-				interlacedImageRect.Width >> 1, interlacedImageRect.Height);
+				pairRect.X + (pairRect.Width >> 1), pairRect.Y,
+				pairRect.Width >> 1, pairRect.Height);
 			gra.Dispose();
 
 			// ViewSize reports one image's share, half the fitted width, rather than the whole
 			// canvas.
-			imageSize.Width = interlacedImageRect.Width >> 1; imageSize.Height = interlacedImageRect.Height;
+			imageSize.Width = pairRect.Width >> 1; imageSize.Height = pairRect.Height;
 			return bitmap;
 		}
 		public void saveImageParallelled(String path, ImageFormat fmt, Size size, Color colorBG)
