@@ -11,7 +11,7 @@ using Xunit;
 
 namespace mpoView.Tests
 {
-	/// <summary>One test a job of shared/JOBS.md, through the main window as the program joins it.</summary>
+	/// <summary>One test a job, through the main window as the program joins it.</summary>
 	public class JobTests
 	{
 		static string Status(FormPhotoView form) { return Ui.Get<ToolStripItem>(form, "toolStripStatusLabel画像サイズ").Text; }
@@ -19,7 +19,7 @@ namespace mpoView.Tests
 		static MPObox Box(FormPhotoView form) { return Ui.Get<MPObox>(form, "mpoBox"); }
 
 		[Fact]
-		public void J1_StartShowsBarsAndTheSavedModes()
+		public void StartShowsBarsAndTheSavedModes()
 		{
 			Ui.WithForm(form =>
 			{
@@ -31,7 +31,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J2_OpenShowsTheMpoAndFitsTheWindow()
+		public void OpenShowsTheMpoAndFitsTheWindow()
 		{
 			string path = Mpo.Write(Mpo.TempDir(), "photo.mpo", Color.Red, Color.Blue, "fuji", -250, 100, 320, 240);
 			Ui.WithForm(form =>
@@ -64,7 +64,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J3_BadFilesShowTheErrorAndLeaveTheWindowUsable()
+		public void BadFilesShowTheErrorAndLeaveTheWindowUsable()
 		{
 			string dir = Mpo.TempDir();
 			string good = Mpo.Write(dir, "good.mpo", Color.Red, Color.Blue);
@@ -98,7 +98,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J4_DisplayModesRedrawAndTheChoiceIsSaved()
+		public void DisplayModesRedrawAndTheChoiceIsSaved()
 		{
 			// Each picture has two halves: red|green on the left, blue|yellow on the right.
 			string path = Path.Combine(Mpo.TempDir(), "photo.mpo");
@@ -127,7 +127,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J5_SwapExchangesTheEyesInEveryModeAndIsSaved()
+		public void SwapExchangesTheEyesInEveryModeAndIsSaved()
 		{
 			string path = Mpo.Write(Mpo.TempDir(), "photo.mpo", Color.Red, Color.Blue, null, 0, 0, 160, 120);
 			Ui.WithForm(form =>
@@ -157,7 +157,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J6_BrowseTheFolderInSortedOrder()
+		public void BrowseTheFolderInSortedOrder()
 		{
 			string dir = Mpo.TempDir();
 			string a = Mpo.Write(dir, "a.mpo", Color.Red, Color.Blue), b = Mpo.Write(dir, "b.mpo", Color.Red, Color.Blue), c = Mpo.Write(dir, "c.mpo", Color.Red, Color.Blue);
@@ -193,7 +193,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J7_ZoomResizesTheWindowAndScrollsWhatIsTooLarge()
+		public void ZoomResizesTheWindowAndScrollsWhatIsTooLarge()
 		{
 			string dir = Mpo.TempDir();
 			string small = Mpo.Write(dir, "a.mpo", Color.Red, Color.Blue, null, 0, 0, 320, 240);
@@ -223,7 +223,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J8_FullScreenHidesTheBarsAndEscapeLeavesIt()
+		public void FullScreenHidesTheBarsAndEscapeLeavesIt()
 		{
 			string path = Mpo.Write(Mpo.TempDir(), "photo.mpo", Color.Red, Color.Blue);
 			Ui.Run(() =>
@@ -260,7 +260,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J9_ParallaxShiftsByOneStepWhereTheFileHasIt()
+		public void ParallaxShiftsByOneStepWhereTheFileHasIt()
 		{
 			string dir = Mpo.TempDir();
 			string fuji = Mpo.Write(dir, "a.mpo", Color.Red, Color.Blue, "fuji", -250, 100, 160, 120);
@@ -285,7 +285,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J10_SaveWritesTheViewOfTheMode()
+		public void SaveWritesTheViewOfTheMode()
 		{
 			string dir = Mpo.TempDir();
 			byte[] right = Mpo.Jpeg(Color.Blue, 160, 120);
@@ -322,7 +322,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J11_PictureMenuSavesAndRefusesUnknownExtensions()
+		public void PictureMenuSavesAndRefusesUnknownExtensions()
 		{
 			string dir = Mpo.TempDir();
 			string path = Mpo.Write(dir, "photo.mpo", Color.Red, Color.Blue);
@@ -348,7 +348,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J12_AboutOpensAndCloses()
+		public void AboutOpensAndCloses()
 		{
 			Ui.WithForm(form =>
 			{
@@ -368,7 +368,7 @@ namespace mpoView.Tests
 		}
 
 		[Fact]
-		public void J13_InstallAssociatesMpoAndUninstallRemovesIt()
+		public void InstallAssociatesMpoAndUninstallRemovesIt()
 		{
 			Func<string, Installer> host = version =>
 			{
